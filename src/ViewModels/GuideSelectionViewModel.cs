@@ -217,16 +217,16 @@ namespace WPF20201123.ViewModels
                         // A term equal to a column keyword, English or Chinese, means "this column
                         // has a value", not a text match.
                         if (arr[0] == "FPPA" || arr[0] == "ADC" || arr[0] == "IO" || arr[0] == "ROM" || arr[0] == "RAM" || arr[0] == "LCD" || arr[0] == "PWM" || arr[0] == "EEPROM" || arr[0] == "型号" || arr[0] == "特殊功能" || arr[0] == "封装外型"
-                            || arr[0] == "Product" || arr[0] == "Special" || arr[0] == "Package")
+                            || arr[0] == "PRODUCT" || arr[0] == "SPECIAL" || arr[0] == "PACKAGE")
                         {
                             // "型号" and "Product" map to the Name attribute; the other keywords
                             // already equal their attribute names.
                             string er = arr[0];
-                            if (er == "型号" || er == "Product")
+                            if (er == "型号" || er == "PRODUCT")
                                 er = "Name";
-                            else if (er == "特殊功能" || er == "Special")
+                            else if (er == "特殊功能" || er == "SPECIAL")
                                 er = "Special";
-                            else if (er == "封装外型" || er == "Package")
+                            else if (er == "封装外型" || er == "PACKAGE")
                                 er = "Package";
 
                             // "--" marks a column the chip does not have. For example, "ADC" keeps
@@ -285,7 +285,7 @@ namespace WPF20201123.ViewModels
                         // Same keyword set as for the first term. A keyword term drops rows where
                         // that column is "--".
                         if(arr[i] == "FPPA" || arr[i] == "ADC" || arr[i] == "IO" || arr[i] == "ROM" || arr[i] == "RAM" || arr[i] == "LCD" || arr[i] == "PWM" || arr[i] == "EEPROM" || arr[i] == "型号" || arr[i] == "特殊功能" 
-                            || arr[i] == "封装外型" || arr[i] == "Product" || arr[i] == "Special" || arr[i] == "Package")
+                            || arr[i] == "封装外型" || arr[i] == "PRODUCT" || arr[i] == "SPECIAL" || arr[i] == "PACKAGE")
                         {
                             switch (arr[i])
                             {
@@ -366,21 +366,21 @@ namespace WPF20201123.ViewModels
                                         j--;
                                     }
                                     break;
-                                case "Product":
+                                case "PRODUCT":
                                     if (productsList[j].Name == "--")
                                     {
                                         productsList.Remove(productsList[j]);
                                         j--;
                                     }
                                     break;
-                                case "Special":
+                                case "SPECIAL":
                                     if (productsList[j].Special == "--")
                                     {
                                         productsList.Remove(productsList[j]);
                                         j--;
                                     }
                                     break;
-                                case "Package":
+                                case "PACKAGE":
                                     if (productsList[j].Package == "--")
                                     {
                                         productsList.Remove(productsList[j]);

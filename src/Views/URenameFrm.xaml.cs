@@ -38,7 +38,7 @@ namespace WPF20201123.Views
         /// <returns></returns>
         public static bool? Show(string title)
         {
-            URenameFrm msgbox = new URenameFrm();
+            URenameFrm msgbox = new URenameFrm() { Title = title };
             // Returns true only after a non-blank name was accepted.
             return msgbox.ShowDialog();
         }

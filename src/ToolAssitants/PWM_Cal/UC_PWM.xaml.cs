@@ -1,5 +1,3 @@
-using ICSharpCode.AvalonEdit.Highlighting;
-using ICSharpCode.AvalonEdit.Highlighting.Xshd;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -1081,7 +1079,7 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
             Series series;
             if (rd_Series1.IsChecked == true)
             {
-                series = Series.Series1;
+                series = Series.Series1_4;
             }
             else if (rd_Series2.IsChecked == true)
             {

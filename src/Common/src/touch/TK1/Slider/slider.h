@@ -1,0 +1,2 @@
+/* Slider interface */
+BYTE Slider_Position (WORD a, WORD b, WORD c);
