@@ -13,7 +13,7 @@ namespace WPF20201123.Common
         private readonly string path = AppDomain.CurrentDomain.BaseDirectory + "Config.ini";
 
         [DllImport("kernel32")]
-        private static extern long WritePrivateProfileString(string section, string key, string val, string filePath);
+        private static extern bool WritePrivateProfileString(string section, string key, string val, string filePath);
 
         [DllImport("kernel32")]
         private static extern int GetPrivateProfileString(string section, string key, string def, StringBuilder retVal, int size, string filePath);

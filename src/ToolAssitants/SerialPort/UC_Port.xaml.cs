@@ -37,6 +37,9 @@ namespace WPF20201123.ToolAssitants.SerialPort
         public UC_Port()
         {
             InitializeComponent();
+            // The open/close handler reads the English captions in English.
+            if (App.lang == Languages.EnUs)
+                bt_Open_Com.Content = "Open";
             // This placeholder list is discarded when CheckPort() runs below, because CheckPort
             // clears the items first.
             cbx_Port.Items.Add("COM1");
