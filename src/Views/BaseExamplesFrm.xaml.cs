@@ -37,7 +37,8 @@ namespace WPF20201123.Views
 
         private void lb_Funcs_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (lb_Funcs.SelectedItem is BaseFuncModel func)
+            // A chip's first function is already loaded by SelectChipCommand when the list marks it.
+            if (lb_Funcs.SelectedItem is BaseFuncModel func && func.Name != ViewModel.CurrentFunction)
                 ViewModel.CategoryCommand.Execute(func.Name);
         }
 
