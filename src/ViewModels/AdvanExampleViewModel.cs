@@ -237,9 +237,9 @@ namespace WPF20201123.ViewModels
                     foreach (FileInfo f in fil)
                     {
                         string sfile = f.FullName;
-                        // EndsWith is case-sensitive, so only files ending in upper-case ".C" are
-                        // read. If several match, the last one in GetFiles order is shown.
-                        if (sfile.EndsWith(".C"))
+                        // ".C" and ".c" are both read. If several match, the last one in GetFiles
+                        // order is shown.
+                        if (sfile.EndsWith(".C", StringComparison.OrdinalIgnoreCase))
                         {
                             if (File.Exists(sfile))
                             {

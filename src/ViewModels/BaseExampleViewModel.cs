@@ -368,10 +368,9 @@ namespace WPF20201123.ViewModels
                 foreach (FileInfo fileInfo in pathInfo.GetFiles())
                 {
                     string FilePath = fileInfo.FullName;
-                    // EndsWith is case-sensitive, so only files ending in upper-case ".C" load. If
-                    // several match, each read overwrites CodeContent, and the last one in
-                    // GetFiles order is shown.
-                    if (FilePath.EndsWith(".C"))
+                    // ".C" and ".c" both load. If several match, each read overwrites
+                    // CodeContent, and the last one in GetFiles order is shown.
+                    if (FilePath.EndsWith(".C", StringComparison.OrdinalIgnoreCase))
                     {
                         if (File.Exists(FilePath))
                         {

@@ -47,9 +47,9 @@ namespace WPF20201123.ViewModels
             else
                 SetLang = _setLangList[0];
 
-            if (ini.ExistINIFile())
+            if (ini.ExistINIFile() && ini.IniReadValue("Theme", "Color") != "")
             {//  初始主题色
-                // Without an ini file, the fallback colour below is used.
+                // Without an ini file or a colour in it, the fallback colour below is used.
                 ThemesColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString(ini.IniReadValue("Theme", "Color")));
             }
             else

@@ -236,8 +236,8 @@ namespace WPF20201123.ViewModels
                     foreach (string fileName in Directory.GetFiles(SourcePath))
                     {
                         FileInfo fileInfo = new FileInfo(fileName);
-                        // This is a substring test on the full path, not an extension comparison.
-                        if (fileName.ToLower().Contains(".h") || fileName.ToLower().Contains(".c"))
+                        // Only the .h and .c extensions count, in either case.
+                        if (Path.GetExtension(fileName).ToLower() == ".h" || Path.GetExtension(fileName).ToLower() == ".c")
                         {
                             // CodePaths and CodeFiles grow in step, so index i refers to the same
                             // file in both. CodeSelectChanged relies on this.
@@ -330,9 +330,9 @@ namespace WPF20201123.ViewModels
 
         private void CodeSelectChanged(object obj)
         {
-            // IndexOf finds the first match, so two files with the same name in different
-            // subfolders both open the first one's path.
-            int index = CodeFiles.IndexOf(CurrentFile);
+            // The list's index, not the name, picks the path, since two subfolders may hold files
+            // with the same name.
+            int index = Convert.ToInt32(obj);
             if (index >= 0)
             {
                 if (File.Exists(CodePaths[index]))

@@ -31,7 +31,7 @@ namespace WPF20201123.Views
 
         private void lb_Files_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ViewModel.CodeSelectCommand.Execute(null);
+            ViewModel.CodeSelectCommand.Execute(((ListBox)sender).SelectedIndex);
         }
 
         private void btn_Back_Click(object sender, RoutedEventArgs e)

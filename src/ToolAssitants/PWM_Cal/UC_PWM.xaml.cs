@@ -841,6 +841,7 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
             {
                 cb_PWMG_ClockSource.Items.Clear();
                 cb_PWMG_ClockSource.Items.Add("IHRC");
+                cb_PWMG_ClockSource.Items.Add("EOSC");
                 cb_PWMG_ClockSource.Items.Add("SYSCLK（EOSC）");
                 cb_PWMG_ClockSource.Items.Add("SYSCLK（EOSC/2）");
                 cb_PWMG_ClockSource.Items.Add("SYSCLK（EOSC/4）");

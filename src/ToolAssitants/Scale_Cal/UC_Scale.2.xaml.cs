@@ -61,7 +61,8 @@ namespace WPF20201123.ToolAssitants.Scale_Cal
             }
             else if (cb_frontScale.SelectedIndex == 2)
             {
-                CalNum = Convert.ToInt32(tb_frontNum.Text, 10);
+                // Parsed as ShowConverter validates it, so surrounding spaces and a '+' pass.
+                CalNum = int.Parse(tb_frontNum.Text);
             }
             else
             {

@@ -29,8 +29,8 @@ namespace WPF20201123.ToolAssitants.SerialPort
         public static int dflag;
         DispatcherTimer timer = new DispatcherTimer();
         /// <summary>
-        /// One builder is shared by all receive events. It is cleared on the event thread and
-        /// filled inside the dispatched callback.
+        /// One builder is shared by all receive events. It is cleared and filled inside the
+        /// dispatched callback, so only the UI thread touches it.
         /// </summary>
         StringBuilder builder = new StringBuilder();                //避免多数据导致紊乱
 
@@ -87,8 +87,8 @@ namespace WPF20201123.ToolAssitants.SerialPort
             cbx_StopBits.Items.Add("2");
             cbx_StopBits.SelectedIndex = 0;
             CheckPort();
-            // The timed-send interval is in milliseconds. ck_Time_Send_Checked parses it with
-            // int.Parse, so it must stay a whole number.
+            // The timed-send interval is in milliseconds. ck_Time_Send_Checked refuses anything
+            // but a whole, non-negative number.
             tb_Time.Text = 1000.ToString();
             // Handlers are attached after the lists are filled. The port itself is only opened by
             // bt_Open_Com_Click.
@@ -169,7 +169,7 @@ namespace WPF20201123.ToolAssitants.SerialPort
         /// <summary>
         /// 设置串口信息全局变量
         /// </summary>
-        private void SetCOM()
+        private bool SetCOM()
         {
             // Settings are applied one by one. If one throws, the ones before it stay set and the
             // later ones keep their previous values.
@@ -201,7 +201,7 @@ namespace WPF20201123.ToolAssitants.SerialPort
                 // This encoding only affects Write(string) in text send mode. Received bytes are
                 // decoded separately below.
                 serialPort.Encoding = Encoding.UTF8;
-
+                return true;
             }
             catch
             {
@@ -213,7 +213,7 @@ namespace WPF20201123.ToolAssitants.SerialPort
                 {
                     UMessageBox.Show("提示：", "通讯口信息设置有误！");
                 }
-
+                return false;
 
             }
         }
@@ -234,12 +234,12 @@ namespace WPF20201123.ToolAssitants.SerialPort
                 byte[] buf = new byte[n];                   //声明一个临时数组存储当前来的串口数据
                 received_count += n;                        //增加接收计数 
                 serialPort.Read(buf, 0, n);                 //读取缓冲数据
-                builder.Clear();                            //清除字符串构造器的内容
 
                 // BeginInvoke does not wait. The callback may run after this method has already
                 // returned and reset Listening.
                 this.Dispatcher.BeginInvoke(new Action(() =>            //因为要访问ui资源，所以需要使用invoke方式同步ui
                 {
+                    builder.Clear();                            //清除字符串构造器的内容
                     if ((bool)ck_ShowTime.IsChecked)      //判断输出时间及换行情况
                     {
                         builder.Append(DateTime.Now.ToLocalTime() + "    ");       //时间显示单位
@@ -287,8 +287,7 @@ namespace WPF20201123.ToolAssitants.SerialPort
                 // only record of which state the button is in.
                 if (bt_Open_Com.Content.ToString() == "Open")
                 {
-                    SetCOM();
-                    if (!(serialPort.IsOpen))                 //判断是否打开，如果没打开，打开串口；同理亦然！
+                    if (SetCOM() && !(serialPort.IsOpen))                 //判断是否打开，如果没打开，打开串口；同理亦然！
                     {
                         try
                         {
@@ -355,8 +354,7 @@ namespace WPF20201123.ToolAssitants.SerialPort
             {
                 if (bt_Open_Com.Content.ToString() == "打开串口")
                 {
-                    SetCOM();
-                    if (!(serialPort.IsOpen))                 //判断是否打开，如果没打开，打开串口；同理亦然！
+                    if (SetCOM() && !(serialPort.IsOpen))                 //判断是否打开，如果没打开，打开串口；同理亦然！
                     {
                         try
                         {
@@ -461,12 +459,18 @@ namespace WPF20201123.ToolAssitants.SerialPort
                 {
                     try
                     {
-                        // If Write throws here, the error is swallowed and s_count stays 0.
+                        // If Write throws here, s_count stays 0 and the failure is shown.
                         serialPort.Write(tb_SendArea.Text);
                         // In text mode the count is in characters, not encoded bytes.
                         s_count = tb_SendArea.Text.Length;
                     }
-                    catch { }
+                    catch (Exception err)
+                    {
+                        if (App.lang == Languages.EnUs)
+                            EMessageBox.Show("Message:", "Port" + cbx_Port.Text + "send failure!");
+                        else
+                            UMessageBox.Show("提示：", "串口" + cbx_Port.Text + "发送失败,失败原因：" + err.Message);
+                    }
 
                 }
 
@@ -502,7 +506,17 @@ namespace WPF20201123.ToolAssitants.SerialPort
                 // The interval box is locked while the timer runs. Its value is read only when
                 // timing starts.
                 tb_Time.IsEnabled = false;
-                timer.Interval = TimeSpan.FromMilliseconds(int.Parse(tb_Time.Text));
+                if (!int.TryParse(tb_Time.Text, out int interval) || interval < 0)
+                {
+                    // Unchecking raises ck_Time_Send_Unchecked, which unlocks the box again.
+                    ck_Time_Send.IsChecked = false;
+                    if (App.lang == Languages.EnUs)
+                        EMessageBox.Show("Message:", "Please check the timed send interval!");
+                    else
+                        UMessageBox.Show("提示：", "请检查定时发送的时间间隔！");
+                    return;
+                }
+                timer.Interval = TimeSpan.FromMilliseconds(interval);
                 timer.Start();
             }
         }
@@ -572,10 +586,21 @@ namespace WPF20201123.ToolAssitants.SerialPort
                 }
                 else
                 {
-                    // This write is not wrapped in try. A failure here propagates out of the Tick
-                    // handler.
-                    serialPort.Write(tb_SendArea.Text);
-                    s_count = tb_SendArea.Text.Length;
+                    try
+                    {
+                        serialPort.Write(tb_SendArea.Text);
+                        s_count = tb_SendArea.Text.Length;
+                    }
+                    catch (Exception err)
+                    {
+                        // Timing is stopped first, so no further tick fails while the message is
+                        // open.
+                        ck_Time_Send.IsChecked = false;
+                        if (App.lang == Languages.EnUs)
+                            EMessageBox.Show("Message:", "Port" + cbx_Port.Text + "send failure!");
+                        else
+                            UMessageBox.Show("提示：", "串口" + cbx_Port.Text + "发送失败,失败原因：" + err.Message);
+                    }
                 }
 
                 send_count += s_count;
@@ -597,12 +622,12 @@ namespace WPF20201123.ToolAssitants.SerialPort
 
         private void ck_HexSend_Checked(object sender, RoutedEventArgs e)
         {
-            // Switching to hex send keeps only hex digit characters, spaces included among those
-            // dropped. For example, "01 ab!" becomes "01ab".
+            // Switching to hex send keeps only hex digit characters and the spaces that separate
+            // the bytes. For example, "01 ab!" becomes "01 ab".
             if ((bool)ck_HexSend.IsChecked)
             {
                 string str = tb_SendArea.Text;
-                string pattern = @"[A-Fa-f0-9]";
+                string pattern = @"[A-Fa-f0-9 ]";
                 string aa = "";
                 MatchCollection mc = Regex.Matches(str, pattern);
                 foreach (var m in mc)

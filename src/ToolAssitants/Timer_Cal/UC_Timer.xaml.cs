@@ -277,9 +277,8 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
             }
             else if (text.ToUpper().EndsWith("MS"))
             {
-                // Replacing the suffix with three zeros multiplies by 1000, so "5ms" parses as
-                // 5000us.
-                text = text.ToUpper().Replace("MS", "000");
+                // The number is scaled after parsing, so "5ms" and "0.5ms" give 5000us and 500us.
+                text = text.ToUpper().Replace("MS", "");
                 if (double.TryParse(text, out Timer_xus) == false)
                 {
                     tb_Analyze.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Red);
@@ -294,13 +293,13 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
                     error_flag = true;
                     return 0;
                 }
-
+                Timer_xus = Timer_xus * 1000;
             }
             else if (text.ToUpper().EndsWith("S"))
             {
                 // Reached only after US and MS, both of which also end in S. "2s" becomes
                 // 2000000us.
-                text = text.ToUpper().Replace("S", "000000");
+                text = text.ToUpper().Replace("S", "");
                 if (double.TryParse(text, out Timer_xus) == false)
                 {
                     tb_Analyze.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Red);
@@ -315,7 +314,7 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
                     error_flag = true;
                     return 0;
                 }
-
+                Timer_xus = Timer_xus * 1000000;
             }
             else if (text.ToUpper().EndsWith("MIN"))
             {
@@ -357,6 +356,21 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
                 }
                 // 1h gives 3600000000us.
                 Timer_xus = Timer_xus * 1000 * 60 * 60 * 1000;
+            }
+            else
+            {
+                // No known unit: the time is refused rather than read as the 10us default.
+                tb_Analyze.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Red);
+                if (App.lang == Languages.EnUs)
+                {
+                    tb_Analyze.Text = "The timing time is incorrect, or the timing unit cannot be identified!!!\n";
+                }
+                else
+                {
+                    tb_Analyze.Text = "定时时间有误，或定时单位无法识别!!!\n";
+                }
+                error_flag = true;
+                return 0;
             }
 
             if (App.lang == Languages.EnUs)
@@ -1289,7 +1303,7 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
                             tb_Analyze.Text += "实际定时时间：" + real_time.ToString() + "us.\n";
                         }
                     }
-                    else if (cb_Times.Text.Contains("ms") | cb_Times.Text.Contains("Ms") | cb_Times.Text.Contains("Ms") | cb_Times.Text.Contains("MS"))
+                    else if (cb_Times.Text.Contains("ms") | cb_Times.Text.Contains("Ms") | cb_Times.Text.Contains("mS") | cb_Times.Text.Contains("MS"))
                     {
                         if (App.lang == Languages.EnUs)
                         {
