@@ -47,10 +47,11 @@ namespace WPF20201123.ViewModels
             else
                 SetLang = _setLangList[0];
 
-            if (ini.ExistINIFile() && ini.IniReadValue("Theme", "Color") != "")
+            string color = ini.IniReadValue("Theme", "Color");
+            if (ini.ExistINIFile() && color != "")
             {//  初始主题色
                 // Without an ini file or a colour in it, the fallback colour below is used.
-                ThemesColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString(ini.IniReadValue("Theme", "Color")));
+                ThemesColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString(color));
             }
             else
             {

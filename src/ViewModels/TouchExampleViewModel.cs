@@ -237,7 +237,8 @@ namespace WPF20201123.ViewModels
                     {
                         FileInfo fileInfo = new FileInfo(fileName);
                         // Only the .h and .c extensions count, in either case.
-                        if (Path.GetExtension(fileName).ToLower() == ".h" || Path.GetExtension(fileName).ToLower() == ".c")
+                        string extension = fileInfo.Extension.ToLower();
+                        if (extension == ".h" || extension == ".c")
                         {
                             // CodePaths and CodeFiles grow in step, so index i refers to the same
                             // file in both. CodeSelectChanged relies on this.
