@@ -1,122 +1,101 @@
 using System;
-using System.Globalization;
-using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
 
 namespace WPF20201123.ToolAssitants.Scale_Cal
 {
     /// <summary>
-    /// Drives the visibility of the error text. It returns Visible when values[0] (the input text)
-    /// is not a valid non-negative number in the base named by values[1] (the selected source
-    /// base). It returns Hidden for null or empty input.
+    /// UC_Scale.xaml 的交互逻辑
     /// </summary>
-    internal class ShowConverter : IMultiValueConverter
+    public partial class UC_Scale : UserControl
     {
-        public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
+        public UC_Scale()
         {
-            if (values[0] == null)
+            InitializeComponent();
+            // Both languages add the bases in the same order. btn_Cal_Click maps indexes 0..3 to
+            // bases 2, 8, 10 and 16, while ShowConverter matches on the item text.
+            if (App.lang == Languages.EnUs)
             {
-                return Visibility.Hidden;
+                cb_frontScale.Items.Add("Binary");
+                cb_frontScale.Items.Add("Octonary");
+                cb_frontScale.Items.Add("Decimal");
+                cb_frontScale.Items.Add("Hexadecimal");
+                cb_frontScale.SelectedIndex = 2;
+                cb_backScale.Items.Add("Binary");
+                cb_backScale.Items.Add("Octonary");
+                cb_backScale.Items.Add("Decimal");
+                cb_backScale.Items.Add("Hexadecimal");
             }
-            if (values[0].ToString() == string.Empty)
+            else
             {
-                return Visibility.Hidden;
+                cb_frontScale.Items.Add("2进制");
+                cb_frontScale.Items.Add("8进制");
+                cb_frontScale.Items.Add("10进制");
+                cb_frontScale.Items.Add("16进制");
+                // Index 2 selects decimal as the default source base.
+                cb_frontScale.SelectedIndex = 2;
+                cb_backScale.Items.Add("2进制");
+                cb_backScale.Items.Add("8进制");
+                cb_backScale.Items.Add("10进制");
+                cb_backScale.Items.Add("16进制");
             }
-            try
-            {
-                // The base is recognised by its item text in either language. Any text that is not
-                // hex, decimal or octal is treated as binary.
-                if (values[1].ToString().Contains("16进制") || values[1].ToString().Contains("Hexadecimal"))
-                {
-                    if (Regex.IsMatch(values[0].ToString(), @"^[0-9A-Fa-f]+$"))
-                    {
-                        // Up to eight hex digits parse. Values 80000000–FFFFFFFF come back
-                        // negative (for example, "FFFFFFFF" gives -1) and are flagged. Nine or
-                        // more digits throw OverflowException, which is caught below.
-                        int n = System.Convert.ToInt32(values[0].ToString(), 16);
-                        if (n < 0)
-                        {
-                            return Visibility.Visible;
-                        }
-                        else
-                        {
-                            return Visibility.Hidden;
-                        }
-                    }
-                    else
-                    {
-                        return Visibility.Visible;
-                    }
-                }
-                else if (values[1].ToString().Contains("10进制") || values[1].ToString().Contains("Decimal"))
-                {
-                    int ss;
-                    // TryParse accepts a leading sign and surrounding spaces. So "+5" passes,
-                    // while "-5" parses but fails the ss >= 0 test.
-                    bool judge = int.TryParse(values[0].ToString(), out ss);
-                    if (judge && ss >= 0)
-                    {
-                        return Visibility.Hidden;
-                    }
-                    else
-                    {
-                        return Visibility.Visible;
-                    }
-                }
-                else if (values[1].ToString().Contains("8进制") || values[1].ToString().Contains("Octonary"))
-                {
-                    if (Regex.IsMatch(values[0].ToString(), @"^[0-7]+$"))
-                    {
-                        // Non-decimal bases read the digits as 32 unsigned bits. For example,
-                        // octal "37777777777" gives -1 and binary 32 ones also gives -1, so the n
-                        // >= 0 test rejects them.
-                        int n = System.Convert.ToInt32(values[0].ToString(), 8);
-                        if (n >= 0)
-                        {
-                            return Visibility.Hidden;
-                        }
-                        else
-                        {
-                            return Visibility.Visible;
-                        }
-                    }
-                    else
-                    {
-                        return Visibility.Visible;
-                    }
-                }
-                else
-                {
-                    if (Regex.IsMatch(values[0].ToString(), @"^[0-1]+$"))
-                    {
-                        int n = System.Convert.ToInt32(values[0].ToString(), 2);
-                        if (n >= 0)
-                        {
-                            return Visibility.Hidden;
-                        }
-                        else
-                        {
-                            return Visibility.Visible;
-                        }
-                    }
-                    else
-                    {
-                        return Visibility.Visible;
-                    }
-                }
-            }
-            catch (OverflowException)
-            {
-                return Visibility.Visible;
-            }
-        }
-        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
-        {
-            throw new NotSupportedException();
+            cb_backScale.SelectedIndex = 2;
         }
 
+        private void btn_Cal_Click(object sender, RoutedEventArgs e)
+        {
+            // The conversion runs only when ShowConverter has kept the error text hidden, meaning
+            // the input is a valid non-negative int in the chosen base.
+            if (tb_Vali.Visibility == Visibility.Visible || string.IsNullOrEmpty(tb_frontNum.Text))
+            {
+                return;
+            }
+            int CalNum;
+            if (cb_frontScale.SelectedIndex == 0)
+            {
+                CalNum = Convert.ToInt32(tb_frontNum.Text, 2);
+            }
+            else if (cb_frontScale.SelectedIndex == 1)
+            {
+                CalNum = Convert.ToInt32(tb_frontNum.Text, 8);
+            }
+            else if (cb_frontScale.SelectedIndex == 2)
+            {
+                // Parsed as ShowConverter validates it, so surrounding spaces and a '+' pass.
+                CalNum = int.Parse(tb_frontNum.Text);
+            }
+            else
+            {
+                CalNum = Convert.ToInt32(tb_frontNum.Text, 16);
+            }
+            // Convert.ToString writes hex in lowercase. For example, decimal 255 shows as "ff".
+            if (cb_backScale.SelectedIndex == 0)
+            {
+                tb_backNum.Text = Convert.ToString(CalNum, 2);
+            }
+            else if (cb_backScale.SelectedIndex == 1)
+            {
+                tb_backNum.Text = Convert.ToString(CalNum, 8);
+            }
+            else if (cb_backScale.SelectedIndex == 2)
+            {
+                tb_backNum.Text = Convert.ToString(CalNum, 10);
+            }
+            else if (cb_backScale.SelectedIndex == 3)
+            {
+                tb_backNum.Text = Convert.ToString(CalNum, 16);
+            }
+        }
+
+        private void cb_backScale_DropDownClosed(object sender, EventArgs e)
+        {
+            // The previous result is cleared when the target base changes, so a number is never
+            // shown under the wrong base.
+            tb_backNum.Text = "";
+        }
+
+        private void cb_frontScale_DropDownClosed(object sender, EventArgs e)
+        {
+        }
     }
 }
