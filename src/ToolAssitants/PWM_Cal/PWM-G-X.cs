@@ -149,7 +149,7 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
         public double Cal_RealDuty(int DB10_1, double DB0, double CB10_1)//计算实际占空比，百分比formatString="Duty:.00\\%"
         {
             // Returns a percentage with two decimals, for example 30 for 0.3.
-            double duty = (DB10_1 + DB0 * (0.5f) + 0.5) / (CB10_1 + 1);
+            double duty = (DB10_1 + DB0 * 0.5 + 0.5) / (CB10_1 + 1);
             duty = Math.Round(duty, 4, MidpointRounding.AwayFromZero);
             duty = duty * 100;
             return duty;

@@ -197,7 +197,7 @@ namespace WPF20201123.ToolAssitants.SerialPort
                     serialPort.StopBits = (StopBits.Two);                       //2
                 else
                     serialPort.StopBits = (StopBits.One);                       //1
-                serialPort.DataBits = (Int16)(Convert.ToInt16(cbx_DataBits.Text.ToString().Trim()));//设置数据位
+                serialPort.DataBits = Convert.ToInt16(cbx_DataBits.Text.Trim());//设置数据位
                 // This encoding only affects Write(string) in text send mode. Received bytes are
                 // decoded separately below.
                 serialPort.Encoding = Encoding.UTF8;

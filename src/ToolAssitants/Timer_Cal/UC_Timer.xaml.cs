@@ -698,7 +698,7 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
                 tb_Code.Text += "\t\tTimer_loop++;\n";
                 // The generated ISR counts interrupts, acts when the count reaches Timer_loop, and
                 // then restarts from 0.
-                tb_Code.Text += "\t\tif(Timer_loop>=" + Convert.ToInt64(Timer_loop).ToString() + ")\n";
+                tb_Code.Text += "\t\tif(Timer_loop>=" + Timer_loop.ToString() + ")\n";
                 tb_Code.Text += "\t\t{\n";
                 tb_Code.Text += "\t\t\tTimer_loop = 0;\n";
 
@@ -878,7 +878,7 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
             if (Timer_loop > 1)
             {
                 tb_Code.Text += "\t\tTimer_loop++;\n";
-                tb_Code.Text += "\t\tif(Timer_loop>=" + Convert.ToInt64(Timer_loop).ToString() + ")\n";
+                tb_Code.Text += "\t\tif(Timer_loop>=" + Timer_loop.ToString() + ")\n";
                 tb_Code.Text += "\t\t{\n";
                 tb_Code.Text += "\t\t\tTimer_loop = 0;\n";
                 if (App.lang == Languages.EnUs)
@@ -1051,7 +1051,7 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
             if (Timer_loop > 1)
             {
                 tb_Code.Text += "\t\tTimer_loop++;\n";
-                tb_Code.Text += "\t\tif(Timer_loop>=" + Convert.ToInt64(Timer_loop).ToString() + ")\n";
+                tb_Code.Text += "\t\tif(Timer_loop>=" + Timer_loop.ToString() + ")\n";
                 tb_Code.Text += "\t\t{\n";
                 tb_Code.Text += "\t\t\tTimer_loop = 0;\n";
                 if (App.lang == Languages.EnUs)
