@@ -225,8 +225,7 @@ namespace WPF20201123.ViewModels
             int serialNo = Convert.ToInt32(obj);
             if (serialNo >= 0)
             {
-                string funcPath = FuncList[serialNo].Name;
-                CurrentFunc = funcPath;
+                CurrentFunc = FuncList[serialNo].Name;
                 // GetDemoPath also sets ImgPath and ImgShow. It must run before a diagram is
                 // opened for this function.
                 string codePath = defaultDetPath + GetDemoPath(CurrentItem, CurrentFunc);

@@ -198,8 +198,7 @@ namespace WPF20201123.ViewModels
             int serialNo = Convert.ToInt32(obj);
             if (serialNo < 0)
                 return;
-            string txt = FuncList[serialNo].Name;
-            CurrentFunc = txt;
+            CurrentFunc = FuncList[serialNo].Name;
 
             // GetDemoPath returns "" for an unmatched item or function, which makes the search
             // start at defaultDetPath itself.
@@ -248,7 +247,6 @@ namespace WPF20201123.ViewModels
                     }
                     foreach (string drs in Directory.GetDirectories(SourcePath))
                     {
-                        DirectoryInfo directoryInfo = new DirectoryInfo(drs);
                         if (!FindDirectory(drs, overwriteexisting))
                         {
                             ret = false;

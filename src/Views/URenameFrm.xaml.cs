@@ -38,9 +38,8 @@ namespace WPF20201123.Views
         /// <returns></returns>
         public static bool? Show(string title)
         {
-            URenameFrm msgbox = new URenameFrm() { Title = title };
             // Returns true only after a non-blank name was accepted.
-            return msgbox.ShowDialog();
+            return new URenameFrm() { Title = title }.ShowDialog();
         }
 
         /// <summary>

@@ -38,14 +38,12 @@ namespace WPF20201123.Views
         /// <returns></returns>
         public static bool? Show()
         {
-            UpdateBox msgbox = new UpdateBox();
             // ShowDialog blocks until the dialog closes and returns true only when OK was clicked.
-            return msgbox.ShowDialog();
+            return new UpdateBox().ShowDialog();
         }
         public static bool? Show(string title, string msg)
         {
-            UpdateBox msgbox = new UpdateBox() { Title = title, Message = msg };
-            return msgbox.ShowDialog();
+            return new UpdateBox() { Title = title, Message = msg }.ShowDialog();
         }
         /// <summary>
         /// 【取消】按钮点击

@@ -28,8 +28,7 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
             double base_freq = clock / frequency;//计算出的基准频率
             if (base_freq < 2)//基准频率=1表示实际频率=系统时钟频率，实际频率支持的最大值，所以基准频率至少为2
             {
-                dat = null;
-                return dat;
+                return null;
             }
             else
             {

@@ -16,8 +16,7 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
 			#region 判断频率比例常数满足条件
 			if (TMXS1 < 1)
 			{
-				tmx = null;
-				return tmx;
+				return null;
 			}
 			// Tries S1 = 1, 4, 16, 64 in order and keeps the first whose S2 stays within 1..32.
 			// For example, clock 16, ratio 8 and frequency 0.001 give 62.5, so S1=4 and S2=16.
@@ -58,8 +57,7 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
 			double TMFC = Clock / Frequency / 2;//计算TMXB
 			if (TMFC < 1)
 			{
-				tmx = null;
-				return tmx;
+				return null;
 			}
 			Byte RS = 1;//预分频值，预初始化
 			//判断0~8192
@@ -135,8 +133,7 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
 		}
 		public double Cal_TMFC_Real(double Clock/*MHz*/, TMX tmx)
 		{
-			double realfrequency = Clock / (2 * (tmx.TMB + 1) * tmx.S1 * tmx.S2);
-			return realfrequency;
+			return Clock / (2 * (tmx.TMB + 1) * tmx.S1 * tmx.S2);
 		}
 		public double Cal_Duty(double ratio, double tmxb)
 		{

@@ -250,8 +250,7 @@ namespace WPF20201123.ToolAssitants.SerialPort
                         {
                             // Each byte becomes two uppercase digits plus a space. For example,
                             // 0x01 0xAB shows as "01 AB ".
-                            string byteString = b.ToString("X2") + " ";          //2表示，两位，用0补充不足两位的哈！
-                            builder.Append(byteString);
+                            builder.Append(b.ToString("X2") + " ");          //2表示，两位，用0补充不足两位的哈！
                         }
                     }
                     else
