@@ -90,7 +90,7 @@ namespace WPF20201123.ViewModels
             this.AdvanItemsList = GetAdvanItems();
         }
         #endregion
-        #region We_1项目选择
+        #region 项目选择
         /// <summary>
         /// 判断界面转换变量
         /// </summary>
@@ -160,7 +160,7 @@ namespace WPF20201123.ViewModels
             return Advanlist;
         }
         #endregion
-        #region We_2功能选择
+        #region 功能选择
         /// <summary>
         /// 功能列表
         /// </summary>
@@ -316,7 +316,7 @@ namespace WPF20201123.ViewModels
         }
         #endregion
 
-        #region We_3返回选择
+        #region 返回选择
         /// <summary>
         /// ListBox->BaseBackCommand返回命令
         /// </summary>

@@ -483,7 +483,7 @@ namespace WPF20201123.ViewModels
         #endregion
 
 
-        #region Serach搜索业务处理
+        #region Search搜索业务处理
         public Common.CommandBase SearchTextCommand { get; set; }
 
         /// <summary>

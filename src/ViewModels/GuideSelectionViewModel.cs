@@ -43,7 +43,7 @@ namespace WPF20201123.ViewModels
 
             // These display texts must keep containing their short key, since SeriesSelectChanged
             // picks the series by substring match on the selected text.
-            SeriesList.Add("All (全部)"); ;
+            SeriesList.Add("All (全部)");
             SeriesList.Add("OTP-SOVA (经济适用型)");
             SeriesList.Add("OTP-Commercial Grade (商规)");
             SeriesList.Add("OTP-Industrial Grade (工规)");

@@ -230,7 +230,7 @@ namespace WPF20201123.ToolAssitants.SerialPort
                 Listening = true;
                 // The byte count is captured once so the buffer matches what is available now.
                 // Bytes arriving after this point raise another event.
-                int n = serialPort.BytesToRead;            //先记录下来，避免某种原因，人为的原因，操作几次之间时late了，缓冲区just于是就丢了时间不对！
+                int n = serialPort.BytesToRead;
                 byte[] buf = new byte[n];                   //声明一个临时数组存储当前来的串口数据
                 received_count += n;                        //增加接收计数 
                 serialPort.Read(buf, 0, n);                 //读取缓冲数据
