@@ -147,13 +147,13 @@ namespace WPF20201123.ViewModels
             foreach (XmlNode xChild in xn.ChildNodes)
             {
                 //判断节点中的类型
-                XmlElement funcElement = (XmlElement)xChild;
+                XmlElement projectElement = (XmlElement)xChild;
                 // GetAttribute returns an empty string for a missing attribute, so Title and
                 // Description are never null.
                 Advanlist.Add(new AdvanItemModel()
                 {
-                    Title = funcElement.GetAttribute("Name").ToString(),
-                    Description = funcElement.GetAttribute("Description").ToString(),
+                    Title = projectElement.GetAttribute("Name").ToString(),
+                    Description = projectElement.GetAttribute("Description").ToString(),
                 });
             }
             xmlReader.Close();
@@ -185,17 +185,17 @@ namespace WPF20201123.ViewModels
             foreach (XmlNode xChild in xn.ChildNodes)
             {
                 //判断节点中的类型
-                XmlElement funcElement = (XmlElement)xChild;
+                XmlElement projectElement = (XmlElement)xChild;
                 // Matching is by Name, so only the first project with a given name is ever used.
-                if (funcElement.GetAttribute("Name").ToString() == advanItem.Title)
+                if (projectElement.GetAttribute("Name").ToString() == advanItem.Title)
                 {
-                    foreach (XmlNode xNode in funcElement.ChildNodes)
+                    foreach (XmlNode xNode in projectElement.ChildNodes)
                     {
                         //一个功能从属性(文件路径)全部提取
-                        XmlElement dateElement = (XmlElement)xNode;
+                        XmlElement funcElement = (XmlElement)xNode;
                         funcObj.Add(new FuncItemModel()
                         {
-                            Name = dateElement.GetAttribute("Name").ToString()
+                            Name = funcElement.GetAttribute("Name").ToString()
                         });
                     }
                     break;
@@ -268,22 +268,22 @@ namespace WPF20201123.ViewModels
             foreach (XmlNode xChild in xn.ChildNodes)
             {
                 //判断节点中的类型
-                XmlElement funcElement = (XmlElement)xChild;
-                if (funcElement.GetAttribute("Name").ToString() == itemName)
+                XmlElement projectElement = (XmlElement)xChild;
+                if (projectElement.GetAttribute("Name").ToString() == itemName)
                 {
                     //我们找到元素，继续索引其子元素
-                    foreach (XmlNode xNode in funcElement.ChildNodes)
+                    foreach (XmlNode xNode in projectElement.ChildNodes)
                     {
                         //一个功能从属性(文件路径)全部提取
-                        XmlElement dateElement = (XmlElement)xNode;
-                        if (dateElement.GetAttribute("Name").ToString() == funcName)
+                        XmlElement funcElement = (XmlElement)xNode;
+                        if (funcElement.GetAttribute("Name").ToString() == funcName)
                         {
                             // GetAttribute never returns null, so only the empty check matters.
                             // ImgPath is cleared so a later diagram does not show the previous
                             // function's image.
-                            if (dateElement.GetAttribute("Img") != null && dateElement.GetAttribute("Img") != "")
+                            if (funcElement.GetAttribute("Img") != null && funcElement.GetAttribute("Img") != "")
                             {
-                                ImgPath = dateElement.GetAttribute("Img").ToString();
+                                ImgPath = funcElement.GetAttribute("Img").ToString();
                                 ImgShow = Visibility.Visible;
                             }
                             else

@@ -287,12 +287,12 @@ namespace WPF20201123.ViewModels
             // Cleared first so the previous chip's source is not left showing when the new chip's
             // first function has no .C file.
             CodeContent = "";
-            int iChiIndex = Convert.ToInt32(obj);
-            if (iChiIndex < 0)
+            int chipIndex = Convert.ToInt32(obj);
+            if (chipIndex < 0)
             {
                 return;
             }
-            string chipName = ChipsList[iChiIndex].Name;
+            string chipName = ChipsList[chipIndex].Name;
 
             CurrentChipName = chipName;
 
@@ -501,7 +501,7 @@ namespace WPF20201123.ViewModels
             }
             TipSearchText = "";
             bool isFind = false;
-            int esrialNo = -1;
+            int serialNo = -1;
 
             // Input shorter than three characters shows the not-found tip without reading the
             // catalogue.
@@ -518,7 +518,7 @@ namespace WPF20201123.ViewModels
                     XmlElement xe = (XmlElement)xn;
                     // Counts series in document order so the number matches the BaseItemsList
                     // index.
-                    esrialNo++;
+                    serialNo++;
 
                     // Restarted for each series, so it counts chips within the current series
                     // only.
@@ -535,7 +535,7 @@ namespace WPF20201123.ViewModels
                             isFind = true;
                             // This call reads NoChip, so it must happen before NoChip is reset
                             // below.
-                            SelectModelChanged(esrialNo); //如果匹配到，则加载该系列芯片。
+                            SelectModelChanged(serialNo); //如果匹配到，则加载该系列芯片。
                             break;
                         }
                     }

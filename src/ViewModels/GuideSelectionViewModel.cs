@@ -193,7 +193,7 @@ namespace WPF20201123.ViewModels
         {
             // Split always yields at least one element. An empty query gives [""], and
             // Contains("") is true for every column, so the whole current series is listed.
-            string[] arr = content.Trim().ToUpper().Split('+');
+            string[] terms = content.Trim().ToUpper().Split('+');
             ObservableCollection<ChipProduction> productsList = new ObservableCollection<ChipProduction>();
 
             XmlDocument xmlDoc = new XmlDocument();
@@ -204,7 +204,7 @@ namespace WPF20201123.ViewModels
 
             XmlNodeList xmlNodes = xmlDoc.SelectSingleNode("Body").ChildNodes;
 
-            if (arr.Length > 0)
+            if (terms.Length > 0)
             {
                 foreach (XmlNode xmlNode in xmlNodes)
                 {
@@ -216,22 +216,22 @@ namespace WPF20201123.ViewModels
                     {
                         // A term equal to a column keyword, English or Chinese, means "this column
                         // has a value", not a text match.
-                        if (arr[0] == "FPPA" || arr[0] == "ADC" || arr[0] == "IO" || arr[0] == "ROM" || arr[0] == "RAM" || arr[0] == "LCD" || arr[0] == "PWM" || arr[0] == "EEPROM" || arr[0] == "型号" || arr[0] == "特殊功能" || arr[0] == "封装外型"
-                            || arr[0] == "PRODUCT" || arr[0] == "SPECIAL" || arr[0] == "PACKAGE")
+                        if (terms[0] == "FPPA" || terms[0] == "ADC" || terms[0] == "IO" || terms[0] == "ROM" || terms[0] == "RAM" || terms[0] == "LCD" || terms[0] == "PWM" || terms[0] == "EEPROM" || terms[0] == "型号" || terms[0] == "特殊功能" || terms[0] == "封装外型"
+                            || terms[0] == "PRODUCT" || terms[0] == "SPECIAL" || terms[0] == "PACKAGE")
                         {
                             // "型号" and "Product" map to the Name attribute; the other keywords
                             // already equal their attribute names.
-                            string er = arr[0];
-                            if (er == "型号" || er == "PRODUCT")
-                                er = "Name";
-                            else if (er == "特殊功能" || er == "SPECIAL")
-                                er = "Special";
-                            else if (er == "封装外型" || er == "PACKAGE")
-                                er = "Package";
+                            string attribute = terms[0];
+                            if (attribute == "型号" || attribute == "PRODUCT")
+                                attribute = "Name";
+                            else if (attribute == "特殊功能" || attribute == "SPECIAL")
+                                attribute = "Special";
+                            else if (attribute == "封装外型" || attribute == "PACKAGE")
+                                attribute = "Package";
 
                             // "--" marks a column the chip does not have. For example, "ADC" keeps
                             // only rows whose ADC is not "--".
-                            if (xmlElement.GetAttribute(er).ToString() != "--")
+                            if (xmlElement.GetAttribute(attribute).ToString() != "--")
                             {
                                 chipProduction.Name = xmlElement.GetAttribute("Name").ToString();
                                 chipProduction.FPPA = xmlElement.GetAttribute("FPPA").ToString();
@@ -248,12 +248,12 @@ namespace WPF20201123.ViewModels
                                 productsList.Add(chipProduction);
                             }
                         }
-                        else if (xmlElement.GetAttribute("Name").Replace(" ", "").ToUpper().Contains(arr[0]) || xmlElement.GetAttribute("FPPA").Replace(" ", "").ToUpper().Contains(arr[0]) ||
-                            xmlElement.GetAttribute("ADC").Replace(" ", "").ToUpper().Contains(arr[0]) || xmlElement.GetAttribute("IO").Replace(" ", "").ToUpper().Contains(arr[0]) ||
-                            xmlElement.GetAttribute("ROM").Replace(" ", "").ToUpper().Contains(arr[0]) || xmlElement.GetAttribute("RAM").Replace(" ", "").ToUpper().Contains(arr[0]) ||
-                            xmlElement.GetAttribute("LCD").Replace(" ", "").ToUpper().Contains(arr[0]) || xmlElement.GetAttribute("PWM").Replace(" ", "").ToUpper().Contains(arr[0]) ||
-                            xmlElement.GetAttribute("EEPROM").Replace(" ", "").ToUpper().Contains(arr[0]) || xmlElement.GetAttribute("Special").Replace(" ", "").ToUpper().Contains(arr[0]) ||
-                            xmlElement.GetAttribute("Package").Replace(" ", "").ToUpper().Contains(arr[0]))
+                        else if (xmlElement.GetAttribute("Name").Replace(" ", "").ToUpper().Contains(terms[0]) || xmlElement.GetAttribute("FPPA").Replace(" ", "").ToUpper().Contains(terms[0]) ||
+                            xmlElement.GetAttribute("ADC").Replace(" ", "").ToUpper().Contains(terms[0]) || xmlElement.GetAttribute("IO").Replace(" ", "").ToUpper().Contains(terms[0]) ||
+                            xmlElement.GetAttribute("ROM").Replace(" ", "").ToUpper().Contains(terms[0]) || xmlElement.GetAttribute("RAM").Replace(" ", "").ToUpper().Contains(terms[0]) ||
+                            xmlElement.GetAttribute("LCD").Replace(" ", "").ToUpper().Contains(terms[0]) || xmlElement.GetAttribute("PWM").Replace(" ", "").ToUpper().Contains(terms[0]) ||
+                            xmlElement.GetAttribute("EEPROM").Replace(" ", "").ToUpper().Contains(terms[0]) || xmlElement.GetAttribute("Special").Replace(" ", "").ToUpper().Contains(terms[0]) ||
+                            xmlElement.GetAttribute("Package").Replace(" ", "").ToUpper().Contains(terms[0]))
                         {
                             // Reached when the first term is not a keyword. A row is kept if any
                             // column, with spaces removed and upper-cased, contains the term.
@@ -275,7 +275,7 @@ namespace WPF20201123.ViewModels
                 }
                 // Later terms filter the list built above. For example, "ADC+SOP8" keeps rows with
                 // an ADC value whose columns also contain "SOP8".
-                for (int i = 1; i < arr.Length; i++)
+                for (int i = 1; i < terms.Length; i++)
                 {
                     // Rows are removed while iterating by index. The j-- after each Remove makes
                     // the next pass look at the element that slid into slot j, so no row is
@@ -284,10 +284,10 @@ namespace WPF20201123.ViewModels
                     {
                         // Same keyword set as for the first term. A keyword term drops rows where
                         // that column is "--".
-                        if(arr[i] == "FPPA" || arr[i] == "ADC" || arr[i] == "IO" || arr[i] == "ROM" || arr[i] == "RAM" || arr[i] == "LCD" || arr[i] == "PWM" || arr[i] == "EEPROM" || arr[i] == "型号" || arr[i] == "特殊功能" 
-                            || arr[i] == "封装外型" || arr[i] == "PRODUCT" || arr[i] == "SPECIAL" || arr[i] == "PACKAGE")
+                        if(terms[i] == "FPPA" || terms[i] == "ADC" || terms[i] == "IO" || terms[i] == "ROM" || terms[i] == "RAM" || terms[i] == "LCD" || terms[i] == "PWM" || terms[i] == "EEPROM" || terms[i] == "型号" || terms[i] == "特殊功能" 
+                            || terms[i] == "封装外型" || terms[i] == "PRODUCT" || terms[i] == "SPECIAL" || terms[i] == "PACKAGE")
                         {
-                            switch (arr[i])
+                            switch (terms[i])
                             {
                                 case "FPPA":
                                     if (productsList[j].FPPA == "--")
@@ -393,12 +393,12 @@ namespace WPF20201123.ViewModels
                         {
                             // A free-text term drops the row when no column contains it, using the
                             // same space-stripped, upper-cased match as the first term.
-                            if (!(productsList[j].Name.Replace(" ", "").ToUpper().Contains(arr[i]) || productsList[j].FPPA.Replace(" ", "").ToUpper().Contains(arr[i]) ||
-                            productsList[j].ADC.Replace(" ", "").ToUpper().Contains(arr[i]) || productsList[j].IO.Replace(" ", "").ToUpper().Contains(arr[i]) ||
-                            productsList[j].ROM.Replace(" ", "").ToUpper().Contains(arr[i]) || productsList[j].RAM.Replace(" ", "").ToUpper().Contains(arr[i]) ||
-                            productsList[j].LCD.Replace(" ", "").ToUpper().Contains(arr[i]) || productsList[j].PWM.Replace(" ", "").ToUpper().Contains(arr[i]) ||
-                            productsList[j].EEPROM.Replace(" ", "").ToUpper().Contains(arr[i]) || productsList[j].Special.Replace(" ", "").ToUpper().Contains(arr[i]) ||
-                            productsList[j].Package.Replace(" ", "").ToUpper().Contains(arr[i])))
+                            if (!(productsList[j].Name.Replace(" ", "").ToUpper().Contains(terms[i]) || productsList[j].FPPA.Replace(" ", "").ToUpper().Contains(terms[i]) ||
+                            productsList[j].ADC.Replace(" ", "").ToUpper().Contains(terms[i]) || productsList[j].IO.Replace(" ", "").ToUpper().Contains(terms[i]) ||
+                            productsList[j].ROM.Replace(" ", "").ToUpper().Contains(terms[i]) || productsList[j].RAM.Replace(" ", "").ToUpper().Contains(terms[i]) ||
+                            productsList[j].LCD.Replace(" ", "").ToUpper().Contains(terms[i]) || productsList[j].PWM.Replace(" ", "").ToUpper().Contains(terms[i]) ||
+                            productsList[j].EEPROM.Replace(" ", "").ToUpper().Contains(terms[i]) || productsList[j].Special.Replace(" ", "").ToUpper().Contains(terms[i]) ||
+                            productsList[j].Package.Replace(" ", "").ToUpper().Contains(terms[i])))
                             {
                                 productsList.Remove(productsList[j]);
                                 j--;
