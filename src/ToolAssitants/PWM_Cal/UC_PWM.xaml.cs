@@ -1064,8 +1064,8 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
 
 
             // The expanded string is kept and parsed again in the frequency error below.
-            string sgpwmHZHex =  tb_PWMG_Frequency.Text.ToUpper().Replace("K", "000").Replace("M", "000000");
-            if (!double.TryParse(sgpwmHZHex, out double sgpwmOutputHz))
+            string sgpwmHZText =  tb_PWMG_Frequency.Text.ToUpper().Replace("K", "000").Replace("M", "000000");
+            if (!double.TryParse(sgpwmHZText, out double sgpwmOutputHz))
             {
                 if (App.lang == Languages.EnUs)
                     EMessageBox.Show("Message:", "Incorrect input of output PWM frequency value!");
@@ -1101,7 +1101,7 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
                 tb_PWMG_DB10_1.Text = objPWMGX.DB10_1.ToString();
                 tb_PWMG_RealFrequency.Text = objPWMGXPWM.Cal_RealFrequency(sclkDouble, timer, series, objPWMGX.P, objPWMGX.K, objPWMGX.CB10_1).ToString();
                 // This is a relative error in percent, flagged when it exceeds 1.
-                double frequency_err = Math.Abs(Convert.ToDouble(tb_PWMG_RealFrequency.Text) - Convert.ToDouble(sgpwmHZHex)) / Convert.ToDouble(sgpwmHZHex) * 100;
+                double frequency_err = Math.Abs(Convert.ToDouble(tb_PWMG_RealFrequency.Text) - Convert.ToDouble(sgpwmHZText)) / Convert.ToDouble(sgpwmHZText) * 100;
                 tb_PWMG_Frequency_err.Text = Math.Round(frequency_err, 2, MidpointRounding.AwayFromZero).ToString();
                 if (frequency_err > 1)
                 {
@@ -1138,10 +1138,10 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
 
 
                 StringBuilder s = new StringBuilder();
-                // str1 and str3 are templates edited by character index, where index 2 is the
+                // dtl and cubl are templates edited by character index, where index 2 is the
                 // first bit after "0b". Changing their layout moves every Remove/Insert position
                 // below.
-                string str1 = "0b000_00000", str2 = "0b", str3 = "0b00_000000", str4 = "0b";
+                string dtl = "0b000_00000", dth = "0b", cubl = "0b00_000000", cubh = "0b";
                 // Series1 and Series2 share one PWMGCLK prescaler line and the unnumbered
                 // PWMGCUBL/H registers. Series3 instead writes a per-generator PWMGxS line with P
                 // and K, plus PWMGxCUBL/H.
@@ -1189,7 +1189,7 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
                             // Index 4 of "0b000_00000" is the third digit after "0b", so DB0 = 1
                             // sets bit 5 of the low byte and gives "0b001_00000". With DB10_1 = 5
                             // the final DTL is then 0b011_00000.
-                            str1 = str1.Remove(4, 1).Insert(4, "1");
+                            dtl = dtl.Remove(4, 1).Insert(4, "1");
                         }
                         // PadLeft(8) makes sure there are at least two digits for the low-bit
                         // Substring. Without it, a DB10_1 of 0 or 1 converts to a one-character
@@ -1198,23 +1198,23 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
                         // Bits 7..6 of the DTL string take the lowest two bits of DB10_1, and the
                         // remaining high bits go to DTH. For DB10_1 = 5 (binary 101), DTL becomes
                         // 0b01x_00000 and DTH 0b0000_0001, because 5 >> 2 = 1.
-                        str1 = str1.Remove(2, 2).Insert(2, DB10_1Bin.Substring(DB10_1Bin.Length - 2, 2));
+                        dtl = dtl.Remove(2, 2).Insert(2, DB10_1Bin.Substring(DB10_1Bin.Length - 2, 2));
                         // The high part is padded back to eight digits and split as nnnn_nnnn. A
                         // value above 1023 leaves more than eight high digits, and nothing here
                         // cuts them down.
-                        str2 = str2 + DB10_1Bin.Substring(0, DB10_1Bin.Length - 2).PadLeft(8, '0').Insert(4, "_");
-                        s.Append("PWMG0DTL = " + str1 + ";\r\n");
-                        s.Append("PWMG0DTH = " + str2 + ";\r\n");
+                        dth = dth + DB10_1Bin.Substring(0, DB10_1Bin.Length - 2).PadLeft(8, '0').Insert(4, "_");
+                        s.Append("PWMG0DTL = " + dtl + ";\r\n");
+                        s.Append("PWMG0DTH = " + dth + ";\r\n");
                         //PWMGXCUB(10bit)  系统时钟周期个数
                         string CB10_1 = Convert.ToString(Convert.ToInt32(tb_PWMG_CB10_1.Text), 2).PadLeft(8, '0');
                         // CUBL keeps its two data bits at positions 7..6 with the underscore right
                         // after them, which is a different layout from DTL. For CB10_1 = 1000
                         // (binary 1111101000), CUBL is 0b00_000000 and CUBH is 0b1111_1010, that
                         // is 1000 >> 2 = 250.
-                        str3 = str3.Remove(2, 2).Insert(2, CB10_1.Substring(CB10_1.Length - 2, 2));
-                        str4 = str4 + CB10_1.Substring(0, CB10_1.Length - 2).PadLeft(8, '0').Insert(4, "_");
-                        s.Append("PWMGCUBL = " + str3 + ";\r\n");
-                        s.Append("PWMGCUBH = " + str4 + ";");
+                        cubl = cubl.Remove(2, 2).Insert(2, CB10_1.Substring(CB10_1.Length - 2, 2));
+                        cubh = cubh + CB10_1.Substring(0, CB10_1.Length - 2).PadLeft(8, '0').Insert(4, "_");
+                        s.Append("PWMGCUBL = " + cubl + ";\r\n");
+                        s.Append("PWMGCUBH = " + cubh + ";");
                         tb_PWMGX_Code.Text = s.ToString();
                     }
                     else if (cb_PWMGX_Timer.SelectedIndex == 1)
@@ -1252,19 +1252,19 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
                         //PWMGXDT(10bit) 系统时钟周期个数
                         if (tb_PWMG_DB0.Text == "1")
                         {
-                            str1 = str1.Remove(4, 1).Insert(4, "1");
+                            dtl = dtl.Remove(4, 1).Insert(4, "1");
                         }
                         string DB10_1Bin = Convert.ToString(Convert.ToInt32(tb_PWMG_DB10_1.Text), 2).PadLeft(8, '0');
-                        str1 = str1.Remove(2, 2).Insert(2, DB10_1Bin.Substring(DB10_1Bin.Length - 2, 2));
-                        str2 = str2 + DB10_1Bin.Substring(0, DB10_1Bin.Length - 2).PadLeft(8, '0').Insert(4, "_");
-                        s.Append("PWMG1DTL = " + str1 + ";\r\n");
-                        s.Append("PWMG1DTH = " + str2 + ";\r\n");
+                        dtl = dtl.Remove(2, 2).Insert(2, DB10_1Bin.Substring(DB10_1Bin.Length - 2, 2));
+                        dth = dth + DB10_1Bin.Substring(0, DB10_1Bin.Length - 2).PadLeft(8, '0').Insert(4, "_");
+                        s.Append("PWMG1DTL = " + dtl + ";\r\n");
+                        s.Append("PWMG1DTH = " + dth + ";\r\n");
                         //PWMGXCUB(10bit)  系统时钟周期个数
                         string CB10_1 = Convert.ToString(Convert.ToInt32(tb_PWMG_CB10_1.Text), 2).PadLeft(8, '0');
-                        str3 = str3.Remove(2, 2).Insert(2, CB10_1.Substring(CB10_1.Length - 2, 2));
-                        str4 = str4 + CB10_1.Substring(0, CB10_1.Length - 2).PadLeft(8, '0').Insert(4, "_");
-                        s.Append("PWMGCUBL = " + str3 + ";\r\n");
-                        s.Append("PWMGCUBH = " + str4 + ";");
+                        cubl = cubl.Remove(2, 2).Insert(2, CB10_1.Substring(CB10_1.Length - 2, 2));
+                        cubh = cubh + CB10_1.Substring(0, CB10_1.Length - 2).PadLeft(8, '0').Insert(4, "_");
+                        s.Append("PWMGCUBL = " + cubl + ";\r\n");
+                        s.Append("PWMGCUBH = " + cubh + ";");
 
                         tb_PWMGX_Code.Text = s.ToString();
                     }
@@ -1298,19 +1298,19 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
                         //PWMGXDT(10bit) 系统时钟周期个数
                         if (tb_PWMG_DB0.Text == "1")
                         {
-                            str1 = str1.Remove(4, 1).Insert(4, "1");
+                            dtl = dtl.Remove(4, 1).Insert(4, "1");
                         }
                         string DB10_1Bin = Convert.ToString(Convert.ToInt32(tb_PWMG_DB10_1.Text), 2).PadLeft(8, '0');
-                        str1 = str1.Remove(2, 2).Insert(2, DB10_1Bin.Substring(DB10_1Bin.Length - 2, 2));
-                        str2 = str2 + DB10_1Bin.Substring(0, DB10_1Bin.Length - 2).PadLeft(8, '0').Insert(4, "_");
-                        s.Append("PWMG2DTL = " + str1 + ";\r\n");
-                        s.Append("PWMG2DTH = " + str2 + ";\r\n");
+                        dtl = dtl.Remove(2, 2).Insert(2, DB10_1Bin.Substring(DB10_1Bin.Length - 2, 2));
+                        dth = dth + DB10_1Bin.Substring(0, DB10_1Bin.Length - 2).PadLeft(8, '0').Insert(4, "_");
+                        s.Append("PWMG2DTL = " + dtl + ";\r\n");
+                        s.Append("PWMG2DTH = " + dth + ";\r\n");
                         //PWMGXCUB(10bit)  系统时钟周期个数
                         string CB10_1 = Convert.ToString(Convert.ToInt32(tb_PWMG_CB10_1.Text), 2).PadLeft(8, '0');
-                        str3 = str3.Remove(2, 2).Insert(2, CB10_1.Substring(CB10_1.Length - 2, 2));
-                        str4 = str4 + CB10_1.Substring(0, CB10_1.Length - 2).PadLeft(8, '0').Insert(4, "_");
-                        s.Append("PWMGCUBL = " + str3 + ";\r\n");
-                        s.Append("PWMGCUBH = " + str4 + ";");
+                        cubl = cubl.Remove(2, 2).Insert(2, CB10_1.Substring(CB10_1.Length - 2, 2));
+                        cubh = cubh + CB10_1.Substring(0, CB10_1.Length - 2).PadLeft(8, '0').Insert(4, "_");
+                        s.Append("PWMGCUBL = " + cubl + ";\r\n");
+                        s.Append("PWMGCUBH = " + cubh + ";");
 
                         tb_PWMGX_Code.Text = s.ToString();
                     }
@@ -1346,19 +1346,19 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
                         //PWMGXDT(10bit) 系统时钟周期个数
                         if (tb_PWMG_DB0.Text == "1")
                         {
-                            str1 = str1.Remove(4, 1).Insert(4, "1");
+                            dtl = dtl.Remove(4, 1).Insert(4, "1");
                         }
                         string DB10_1Bin = Convert.ToString(Convert.ToInt32(tb_PWMG_DB10_1.Text), 2).PadLeft(8, '0');
-                        str1 = str1.Remove(2, 2).Insert(2, DB10_1Bin.Substring(DB10_1Bin.Length - 2, 2));
-                        str2 = str2 + DB10_1Bin.Substring(0, DB10_1Bin.Length - 2).PadLeft(8, '0').Insert(4, "_");
-                        s.Append("PWMG0DTL = " + str1 + ";\r\n");
-                        s.Append("PWMG0DTH = " + str2 + ";\r\n");
+                        dtl = dtl.Remove(2, 2).Insert(2, DB10_1Bin.Substring(DB10_1Bin.Length - 2, 2));
+                        dth = dth + DB10_1Bin.Substring(0, DB10_1Bin.Length - 2).PadLeft(8, '0').Insert(4, "_");
+                        s.Append("PWMG0DTL = " + dtl + ";\r\n");
+                        s.Append("PWMG0DTH = " + dth + ";\r\n");
                         //PWMGXCUB(10bit)  系统时钟周期个数
                         string CB10_1 = Convert.ToString(Convert.ToInt32(tb_PWMG_CB10_1.Text), 2).PadLeft(8, '0');
-                        str3 = str3.Remove(2, 2).Insert(2, CB10_1.Substring(CB10_1.Length - 2, 2));
-                        str4 = str4 + CB10_1.Substring(0, CB10_1.Length - 2).PadLeft(8, '0').Insert(4, "_");
-                        s.Append("PWMG0CUBL = " + str3 + ";\r\n");
-                        s.Append("PWMG0CUBH = " + str4 + ";");
+                        cubl = cubl.Remove(2, 2).Insert(2, CB10_1.Substring(CB10_1.Length - 2, 2));
+                        cubh = cubh + CB10_1.Substring(0, CB10_1.Length - 2).PadLeft(8, '0').Insert(4, "_");
+                        s.Append("PWMG0CUBL = " + cubl + ";\r\n");
+                        s.Append("PWMG0CUBH = " + cubh + ";");
                         tb_PWMGX_Code.Text = s.ToString();
                     }
                     else if (cb_PWMGX_Timer.SelectedIndex == 1)
@@ -1385,19 +1385,19 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
                                             
                         if (tb_PWMG_DB0.Text == "1")
                         {
-                            str1 = str1.Remove(4, 1).Insert(4, "1");
+                            dtl = dtl.Remove(4, 1).Insert(4, "1");
                         }
                         string DB10_1Bin = Convert.ToString(Convert.ToInt32(tb_PWMG_DB10_1.Text), 2).PadLeft(8, '0');
-                        str1 = str1.Remove(2, 2).Insert(2, DB10_1Bin.Substring(DB10_1Bin.Length - 2, 2));
-                        str2 = str2 + DB10_1Bin.Substring(0, DB10_1Bin.Length - 2).PadLeft(8, '0').Insert(4, "_");
-                        s.Append("PWMG1DTL = " + str1 + ";\r\n");
-                        s.Append("PWMG1DTH = " + str2 + ";\r\n");
+                        dtl = dtl.Remove(2, 2).Insert(2, DB10_1Bin.Substring(DB10_1Bin.Length - 2, 2));
+                        dth = dth + DB10_1Bin.Substring(0, DB10_1Bin.Length - 2).PadLeft(8, '0').Insert(4, "_");
+                        s.Append("PWMG1DTL = " + dtl + ";\r\n");
+                        s.Append("PWMG1DTH = " + dth + ";\r\n");
                         //PWMGXCUB(10bit)  系统时钟周期个数
                         string CB10_1 = Convert.ToString(Convert.ToInt32(tb_PWMG_CB10_1.Text), 2).PadLeft(8, '0');
-                        str3 = str3.Remove(2, 2).Insert(2, CB10_1.Substring(CB10_1.Length - 2, 2));
-                        str4 = str4 + CB10_1.Substring(0, CB10_1.Length - 2).PadLeft(8, '0').Insert(4, "_");
-                        s.Append("PWMG1CUBL = " + str3 + ";\r\n");
-                        s.Append("PWMG1CUBH = " + str4 + ";");
+                        cubl = cubl.Remove(2, 2).Insert(2, CB10_1.Substring(CB10_1.Length - 2, 2));
+                        cubh = cubh + CB10_1.Substring(0, CB10_1.Length - 2).PadLeft(8, '0').Insert(4, "_");
+                        s.Append("PWMG1CUBL = " + cubl + ";\r\n");
+                        s.Append("PWMG1CUBH = " + cubh + ";");
                         tb_PWMGX_Code.Text = s.ToString();
                     }
                     else
@@ -1424,19 +1424,19 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
                         
                         if (tb_PWMG_DB0.Text == "1")
                         {
-                            str1 = str1.Remove(4, 1).Insert(4, "1");
+                            dtl = dtl.Remove(4, 1).Insert(4, "1");
                         }
                         string DB10_1Bin = Convert.ToString(Convert.ToInt32(tb_PWMG_DB10_1.Text), 2).PadLeft(8, '0');
-                        str1 = str1.Remove(2, 2).Insert(2, DB10_1Bin.Substring(DB10_1Bin.Length - 2, 2));
-                        str2 = str2 + DB10_1Bin.Substring(0, DB10_1Bin.Length - 2).PadLeft(8, '0').Insert(4, "_");
-                        s.Append("PWMG2DTL = " + str1 + ";\r\n");
-                        s.Append("PWMG2DTH = " + str2 + ";\r\n");
+                        dtl = dtl.Remove(2, 2).Insert(2, DB10_1Bin.Substring(DB10_1Bin.Length - 2, 2));
+                        dth = dth + DB10_1Bin.Substring(0, DB10_1Bin.Length - 2).PadLeft(8, '0').Insert(4, "_");
+                        s.Append("PWMG2DTL = " + dtl + ";\r\n");
+                        s.Append("PWMG2DTH = " + dth + ";\r\n");
                         //PWMGXCUB(10bit)  系统时钟周期个数
                         string CB10_1 = Convert.ToString(Convert.ToInt32(tb_PWMG_CB10_1.Text), 2).PadLeft(8, '0');
-                        str3 = str3.Remove(2, 2).Insert(2, CB10_1.Substring(CB10_1.Length - 2, 2));
-                        str4 = str4 + CB10_1.Substring(0, CB10_1.Length - 2).PadLeft(8, '0').Insert(4, "_");
-                        s.Append("PWMG2CUBL = " + str3 + ";\r\n");
-                        s.Append("PWMG2CUBH = " + str4 + ";");
+                        cubl = cubl.Remove(2, 2).Insert(2, CB10_1.Substring(CB10_1.Length - 2, 2));
+                        cubh = cubh + CB10_1.Substring(0, CB10_1.Length - 2).PadLeft(8, '0').Insert(4, "_");
+                        s.Append("PWMG2CUBL = " + cubl + ";\r\n");
+                        s.Append("PWMG2CUBH = " + cubh + ";");
                         tb_PWMGX_Code.Text = s.ToString();
                     }
                 }
@@ -1506,9 +1506,9 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
         /// <summary>
         /// This opens the explanation tab, the same as clicking its header.
         /// </summary>
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void btn_Explain_Click(object sender, RoutedEventArgs e)
         {
-            btn_Msg.IsSelected = true;
+            tab_Explain.IsSelected = true;
         }
 
         
