@@ -55,7 +55,7 @@ namespace WPF20201123.Tests
         public void TmxPwmReadsBackDutyAndFrequencyAndRejectsRatiosOutOfReach()
         {
             Assert.Equal(30.08, tmx.Cal_Duty(8, 76), 10);
-            Assert.Equal(976.5625, tmx.Cal_Frequenty(16000000, 8, 4, 16));
+            Assert.Equal(976.5625, tmx.Cal_Frequency(16000000, 8, 4, 16));
             Assert.Null(tmx.Cal_TMXB_TMXS(16000000, Timer.TM3, 8, 0.3, 100000));
             Assert.Null(tmx.Cal_TMXB_TMXS(16000000, Timer.TM3, 8, 0.3, 10));
         }

@@ -144,7 +144,7 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
 			Duty = Duty * 100;
 			return Duty;
 		}
-		public double Cal_Frequenty(double Clock/*MHz*/, double Ratio, double S1, double S2)
+		public double Cal_Frequency(double Clock/*MHz*/, double Ratio, double S1, double S2)
 		{
 			double realfrequency;
 			double TMRC1_3 = Math.Pow(2, Ratio);

@@ -425,7 +425,7 @@ namespace WPF20201123.ToolAssitants.PWM_Cal
                         tb_TMX_PWMDuty_err.Foreground = new SolidColorBrush(Color.FromArgb(255, 0, 86, 111));
                     }
 
-                    tb_TMX_RealFrequency.Text = objTMXPWM.Cal_Frequenty(clkSourceHZ, TMXSRatio, objTMX.S1, objTMX.S2).ToString();
+                    tb_TMX_RealFrequency.Text = objTMXPWM.Cal_Frequency(clkSourceHZ, TMXSRatio, objTMX.S1, objTMX.S2).ToString();
                     // This is a relative error in percent. A requested frequency of 0 is not
                     // rejected earlier, so this double division then gives infinity or NaN instead
                     // of throwing.

@@ -627,13 +627,13 @@ namespace WPF20201123.ToolAssitants.SerialPort
             {
                 string str = tb_SendArea.Text;
                 string pattern = @"[A-Fa-f0-9 ]";
-                string aa = "";
+                string hexText = "";
                 MatchCollection mc = Regex.Matches(str, pattern);
                 foreach (var m in mc)
                 {
-                    aa += m;
+                    hexText += m;
                 }
-                tb_SendArea.Text = aa;
+                tb_SendArea.Text = hexText;
             }
         }
     }

@@ -397,7 +397,7 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
         {
 
             // Microseconds per source clock tick, e.g. 0.0625 at 16 MHz.
-            double xus_vlue = 1000000 / Source_CLK;
+            double xus_value = 1000000 / Source_CLK;
             string str = null;
 
             double Timer_divider = 1, Timer_M = 1000;
@@ -420,42 +420,42 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
             // Each limit is the longest time one overflow covers with that divider, which is 32768
             // counts of the divided clock. At 16 MHz the limits are 2048, 8192, 32768 and
             // 131072us.
-            if (Timering_xus <= 32768 * xus_vlue)
+            if (Timering_xus <= 32768 * xus_value)
             {
                 Timer_divider = 1;
                 // Whole divided-clock counts nearest the wanted time, at least 1. Example: 1ms at
                 // 16 MHz with /1 gives 16000 counts and a base of exactly 1000us.
-                long def = Convert.ToInt64(Timering_xus / (xus_vlue * Timer_divider));
+                long def = Convert.ToInt64(Timering_xus / (xus_value * Timer_divider));
                 if (def < 1)
                 {
                     def = 1;
                 }
                 Timer_Base = (1000000 * Timer_divider * def) / Source_CLK;
             }
-            else if (Timering_xus <= 4 * 32768 * xus_vlue)
+            else if (Timering_xus <= 4 * 32768 * xus_value)
             {
                 Timer_divider = 4;
-                long def = Convert.ToInt64((Timering_xus) / (xus_vlue * Timer_divider));
+                long def = Convert.ToInt64((Timering_xus) / (xus_value * Timer_divider));
                 if (def < 1)
                 {
                     def = 1;
                 }
                 Timer_Base = (1000000 * Timer_divider * def) / Source_CLK;
             }
-            else if (Timering_xus <= 16 * 32768 * xus_vlue)
+            else if (Timering_xus <= 16 * 32768 * xus_value)
             {
                 Timer_divider = 16;
-                long def = Convert.ToInt64((Timering_xus) / (xus_vlue * Timer_divider));
+                long def = Convert.ToInt64((Timering_xus) / (xus_value * Timer_divider));
                 if (def < 1)
                 {
                     def = 1;
                 }
                 Timer_Base = (1000000 * Timer_divider * def) / Source_CLK;
             }
-            else if (Timering_xus <= 64 * 32768 * xus_vlue)
+            else if (Timering_xus <= 64 * 32768 * xus_value)
             {
                 Timer_divider = 64;
-                long def = Convert.ToInt64((Timering_xus) / (xus_vlue * Timer_divider));
+                long def = Convert.ToInt64((Timering_xus) / (xus_value * Timer_divider));
                 if (def < 1)
                 {
                     def = 1;
@@ -469,17 +469,17 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
                 // the smallest remainder; that period becomes the base repeated Timer_loop times.
                 // At 16 MHz that is 131072us down in 0.0625us steps, about two million passes. An
                 // exact divisor ends the scan early.
-                for (double Timer_x = 64 * 32768 * xus_vlue; Timer_x >= 10; Timer_x -= xus_vlue)
+                for (double Timer_x = 64 * 32768 * xus_value; Timer_x >= 10; Timer_x -= xus_value)
                 {
                     double Error_s = Timering_xus % Timer_x;
                     // Timer_M starts at 1000us, so only remainders under 1ms are considered.
                     if (Error_s < Timer_M)
                     {
-                        if (Timer_x < (xus_vlue * 32768))
+                        if (Timer_x < (xus_value * 32768))
                         {
                             // Snaps the candidate to a whole number of divided-clock counts, so
                             // the reload worked out later is an integer.
-                            TM16_M = (xus_vlue * 1) * Convert.ToInt64(Timer_x / (xus_vlue * 1));
+                            TM16_M = (xus_value * 1) * Convert.ToInt64(Timer_x / (xus_value * 1));
                             Error_s = Timering_xus % TM16_M;
                             if (Error_s < Timer_M)
                             {
@@ -492,9 +492,9 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
                                 }
                             }
                         }
-                        else if (Timer_x < (xus_vlue * 32768 * 4))
+                        else if (Timer_x < (xus_value * 32768 * 4))
                         {
-                            TM16_M = (xus_vlue * 4) * Convert.ToInt64(Timer_x / (xus_vlue * 4));
+                            TM16_M = (xus_value * 4) * Convert.ToInt64(Timer_x / (xus_value * 4));
                             Error_s = Timering_xus % TM16_M;
                             if (Error_s < Timer_M)
                             {
@@ -507,9 +507,9 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
                                 }
                             }
                         }
-                        else if (Timer_x < (xus_vlue * 32768 * 16))
+                        else if (Timer_x < (xus_value * 32768 * 16))
                         {
-                            TM16_M = (xus_vlue * 16) * Convert.ToInt64(Timer_x / (xus_vlue * 16));
+                            TM16_M = (xus_value * 16) * Convert.ToInt64(Timer_x / (xus_value * 16));
                             Error_s = Timering_xus % TM16_M;
                             if (Error_s < Timer_M)
                             {
@@ -522,9 +522,9 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
                                 }
                             }
                         }
-                        else if (Timer_x < (xus_vlue * 32768 * 64))
+                        else if (Timer_x < (xus_value * 32768 * 64))
                         {
-                            TM16_M = (xus_vlue * 64) * Convert.ToInt64(Timer_x / (xus_vlue * 64));
+                            TM16_M = (xus_value * 64) * Convert.ToInt64(Timer_x / (xus_value * 64));
                             Error_s = Timering_xus % TM16_M;
                             if (Error_s < Timer_M)
                             {
@@ -614,7 +614,7 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
             // Loading 32768 - N leaves N counts before the counter reaches 32768 and bit 15 sets,
             // which matches the BIT15 option emitted below. In the 1ms example the reload is 32768
             // - 16000.
-            tb_Code.Text += "\tReload_T16 = 32768 - " + Convert.ToInt32(Timer_Base / Timer_divider / xus_vlue).ToString() + ";\n";
+            tb_Code.Text += "\tReload_T16 = 32768 - " + Convert.ToInt32(Timer_Base / Timer_divider / xus_value).ToString() + ";\n";
 
             tb_Code.Text += "\tSTT16\tReload_T16;\n";
 
@@ -743,7 +743,7 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
         /// Writes Timer2 init and ISR code for the chosen values; the first two arguments go into
         /// TM2S in that order. Timer_loop and Timer_Base must already be set.
         /// </summary>
-        private void Timer2_Dispaly(double 预分频, double 分频, double TM2_Count, double Source_CLK)
+        private void Timer2_Display(double 预分频, double 分频, double TM2_Count, double Source_CLK)
         {
             string str = null;
             if (cb_SourceSelector.Text == "XTL(晶振)")
@@ -917,9 +917,9 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
             tb_Code.Text += "//----------------------------------------------\n";
         }
         /// <summary>
-        /// Same output as Timer2_Dispaly, using the TM3 registers.
+        /// Same output as Timer2_Display, using the TM3 registers.
         /// </summary>
-        private void Timer3_Dispaly(double 预分频, double 分频, double TM3_Count, double Source_CLK)
+        private void Timer3_Display(double 预分频, double 分频, double TM3_Count, double Source_CLK)
         {
             string str = null;
             if (cb_SourceSelector.Text == "XTL(晶振)")
@@ -1176,12 +1176,12 @@ namespace WPF20201123.ToolAssitants.Timer_Cal
             }
             if (cb_TimerSelector.Text == "Timer2")
             {
-                Timer2_Dispaly(Timer_divider, Timer_argument, TM2_Count, Source_CLK);
+                Timer2_Display(Timer_divider, Timer_argument, TM2_Count, Source_CLK);
             }
             else if (cb_TimerSelector.Text == "Timer3")
             {
                 // Timer3 shares this search; only the emitted register names differ.
-                Timer3_Dispaly(Timer_divider, Timer_argument, TM2_Count, Source_CLK);
+                Timer3_Display(Timer_divider, Timer_argument, TM2_Count, Source_CLK);
             }
         }
         #endregion
